@@ -25,6 +25,8 @@ public class RemoteCarStatsDB
         public int GiftMinValue;
         public int GiftMaxValue;
         public int ScoreRequired;
+
+        public int GetPrice() { return Price; }
     }
 
     private CarStats[] carStats;

@@ -27,7 +27,7 @@ public class RemoteDailyGiftFrequencies
         }
         else 
         {
-            CrimsonError.LogError("City Stats DB parse error, remote string empty");
+            CrimsonError.LogError("Daily Gift Frequencies parse error, remote string empty");
         }
     }
 

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using GoogleMobileAds.Api;
-using SelbeDor.Transaction;
+using static SelbeDor.Transaction;
 
 namespace JalvoVio.Internal.Ads
 {
@@ -9,7 +9,7 @@ namespace JalvoVio.Internal.Ads
     /// Wraps the AdMob banner and interstitial for one GameObject. SDK callbacks only set volatile
     /// flags, and Update turns them into Unity calls on the main thread.
     /// </summary>
-    public class AdMobObject : MonoBehaviour
+    public class AdMobObject : MonoBehaviour, IAdEvents
     {
         private volatile bool m_bannerLoaded;
  

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using SelbeDor;
-using SelbeDor.Transaction;
+using static SelbeDor.Transaction;
 using Heyzap;
 using UnityEngine;
 

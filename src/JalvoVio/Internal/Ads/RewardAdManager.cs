@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using SelbeDor.Transaction;
+using static SelbeDor.Transaction;
 using GoogleMobileAds.Api;
 using UnityEngine;
 

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class TVFilter
+{
+    public static bool IsRunningOnTV()
+    {
+        return Application.platform == RuntimePlatform.tvOS;
+    }
+}
