@@ -80,7 +80,8 @@ public class GameServicesClient
 
     /// <summary>
     /// When another client saved since this one last loaded or saved, the string stored is
-    /// resolve(this one's data, the cloud's).
+    /// resolve(this one's data, the cloud's). Other signed-in
+    /// clients are told of the new save.
     /// </summary>
     public void SaveGame(string data, Func<string, string, string> resolve)
     {
@@ -108,7 +109,7 @@ public class GameServicesClient
 
         foreach (GameServicesClient other in clients.ToArray())
         {
-            if (other != this && other.OnSavedGameExternallyUpdated != null)
+            if (other != this && other.p_IsAuthenticated && other.OnSavedGameExternallyUpdated != null)
                 other.OnSavedGameExternallyUpdated(data);
         }
     }

@@ -23,28 +23,30 @@ public class GoogleTagManagerPlugin : MonoBehaviour
 
     public int GetInt(string key, bool refresh)
     {
-        int result;
-        string value = GetString(key, refresh);
-        if (!int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out result) && value.Length > 0)
-            Debug.LogWarning("GTM: '" + key + "' is not an int: " + value);
-        return result;
+        return Get(key, refresh, "an int", (string s, out int r) => int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out r));
     }
 
     public float GetFloat(string key, bool refresh)
     {
-        float result;
-        string value = GetString(key, refresh);
-        if (!float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out result) && value.Length > 0)
-            Debug.LogWarning("GTM: '" + key + "' is not a float: " + value);
-        return result;
+        return Get(key, refresh, "a float", (string s, out float r) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out r));
     }
 
     public bool GetBool(string key, bool refresh)
     {
-        bool result;
+        return Get<bool>(key, refresh, "a bool", bool.TryParse);
+    }
+
+    private delegate bool Parser<T>(string value, out T result);
+
+    /// <summary>
+    /// The parsed value, or the type's default with a warning when a present value does not parse.
+    /// </summary>
+    private T Get<T>(string key, bool refresh, string kind, Parser<T> parse)
+    {
+        T result;
         string value = GetString(key, refresh);
-        if (!bool.TryParse(value, out result) && value.Length > 0)
-            Debug.LogWarning("GTM: '" + key + "' is not a bool: " + value);
+        if (!parse(value, out result) && value.Length > 0)
+            Debug.LogWarning("GTM: '" + key + "' is not " + kind + ": " + value);
         return result;
     }
 

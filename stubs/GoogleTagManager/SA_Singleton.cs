@@ -2,24 +2,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Instance is found or created on first use; derived classes keep their own Awake, so nothing
-/// registers there. A destroyed instance compares equal to null and is replaced on the next use.
+/// Instance is found or created on first use, by the same lookup as the game's own Singleton;
+/// derived classes keep their own Awake, so nothing registers there.
 /// </summary>
 public abstract class SA_Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
-    private static T instance;
-
     public static T Instance
     {
-        get
-        {
-            if (instance == null)
-            {
-                instance = FindObjectOfType<T>();
-                if (instance == null)
-                    instance = new GameObject(typeof(T).Name).AddComponent<T>();
-            }
-            return instance;
-        }
+        get { return Singleton<T>.Instance; }
     }
 }

@@ -29,10 +29,8 @@ namespace Heyzap
         {
             Started = false;
             PublisherId = null;
-            HZInterstitialAd.available = false;
-            HZInterstitialAd.listener = null;
-            HZIncentivizedAd.available = false;
-            HZIncentivizedAd.listener = null;
+            HZInterstitialAd.ResetAd();
+            HZIncentivizedAd.ResetAd();
             HZIncentivizedAd.SkipVideo = false;
             HZIncentivizedAd.KeepOpen = false;
         }
