@@ -1,5 +1,4 @@
 using System;
-using System.Text.RegularExpressions;
 using GoogleMobileAds.Api;
 using Heyzap;
 using JalvoVio;
@@ -22,7 +21,7 @@ public class AdsTests : GameTest
 
     int Count(string gaEvent)
     {
-        return Regex.Matches(Log, "GA event: Transaction/" + gaEvent + "/0").Count;
+        return Events("Transaction/" + gaEvent + "/0");
     }
 
     [Fact]

@@ -13,8 +13,6 @@ public class AnalyticsTests : GameTest
         GameScenes.Start();
     }
 
-    int Count(string s) { return Log.Split('\n').Count(l => l.StartsWith("GA event: " + s)); }
-
     [Fact]
     public void EveryHitReachesGoogleAnalytics()
     {
@@ -36,8 +34,8 @@ public class AnalyticsTests : GameTest
     public void StartReportsMobileAndNoDailyReportWithinADay()
     {
         Start(0.9);
-        Assert.Equal(1, Count("Other/Platform/Mobile/0"));
-        Assert.Equal(0, Count("PlayerPerformance") + Count("PlayerInfo/TimeRatio"));
+        Assert.Equal(1, Events("Other/Platform/Mobile/0"));
+        Assert.Equal(0, Events("PlayerPerformance") + Events("PlayerInfo/TimeRatio"));
     }
 
     [Fact]
@@ -53,7 +51,7 @@ public class AnalyticsTests : GameTest
         foreach (string e in new[] { "Other/Platform/TV/0", "PlayerPerformance/Record/200+/250", "PlayerPerformance/Record/250/250",
             "PlayerPerformance/TotalDistance/>=100000/100000", "PlayerPerformance/TotalDistance/100000+/100000",
             "PlayerPerformance/BestSeenCity/3-3/3", "PlayerInfo/TimeRatio/GameplayTimeToTotalTime/25" })
-            Assert.Equal(1, Count(e));
+            Assert.Equal(1, Events(e));
         Assert.True((DateTime.Now - DateTime.Parse(PlayerPrefs.GetString("GA_HELPER_LAST_TIME_ONCE_DAY_REPORTED"))).TotalMinutes < 1);
     }
 
@@ -63,10 +61,10 @@ public class AnalyticsTests : GameTest
         GameScenes.Start();
         Engine.Run(3);
         Engine.ApplicationPause(true);
-        Assert.Equal(1, Count("PlayerInfo/Gameplay/SessionTime/3"));
+        Assert.Equal(1, Events("PlayerInfo/Gameplay/SessionTime/3"));
         Assert.Equal(0, PlayerPrefsAdapter.SessionTime);
         GAHelper.Instance.ReportRetention(12);
-        Assert.Equal(1, Count("PlayerInfo/Retention/12th/0"));
+        Assert.Equal(1, Events("PlayerInfo/Retention/12th/0"));
     }
 
     [Fact]
@@ -79,8 +77,8 @@ public class AnalyticsTests : GameTest
         PlayerPrefsAdapter.TotalTimeInApp = TimeSpan.FromMinutes(90.7);
         PlayerPrefsAdapter.TotalGameplayTime = TimeSpan.FromMinutes(30);
         Find<StoreManager>().BuyCar(CarEnum.Pickup);
-        Assert.Equal(1, Count("Economy/CarUnlockTimeWithMenus/Car-3rd/90"));
-        Assert.Equal(1, Count("Economy/CarUnlockTimeInGame/Car-3rd/30"));
+        Assert.Equal(1, Events("Economy/CarUnlockTimeWithMenus/Car-3rd/90"));
+        Assert.Equal(1, Events("Economy/CarUnlockTimeInGame/Car-3rd/30"));
     }
 
     [Fact]
@@ -93,8 +91,8 @@ public class AnalyticsTests : GameTest
         GameplayManager.OnSessionStarted();
         VIP.IsVIPAccount = true;
         GameplayManager.OnSessionStarted();
-        Assert.Equal(1, Count("PlayerInfo/CheckpointUsage/Car-4th: RunWithoutCheckpoint/0"));
-        Assert.Equal(1, Count("PlayerInfo/CheckpointUsage/Car-4th: RunWithCheckpoint/0"));
+        Assert.Equal(1, Events("PlayerInfo/CheckpointUsage/Car-4th: RunWithoutCheckpoint/0"));
+        Assert.Equal(1, Events("PlayerInfo/CheckpointUsage/Car-4th: RunWithCheckpoint/0"));
     }
 
     [Fact]
@@ -104,10 +102,10 @@ public class AnalyticsTests : GameTest
         UnityEngine.Random.InitState(1);
         for (int i = 0; i < 1000; i++)
             PlayerPerformance.Score.LogAll(37);
-        int n = Count("PlayerPerformance/Score/Average/37");
+        int n = Events("PlayerPerformance/Score/Average/37");
         Assert.InRange(n, 1, 30);
-        Assert.Equal(n, Count("PlayerPerformance/Score/30-39/37"));
-        Assert.Equal(n, Count("PlayerPerformance/Score/30/37"));
+        Assert.Equal(n, Events("PlayerPerformance/Score/30-39/37"));
+        Assert.Equal(n, Events("PlayerPerformance/Score/30/37"));
     }
 
     [Fact]

@@ -52,6 +52,14 @@ public abstract class GameTest : IDisposable
     protected string Log { get { return log.ToString(); } }
 
     /// <summary>
+    /// How many analytics hits start with "GA event: " + hit.
+    /// </summary>
+    protected int Events(string hit)
+    {
+        return Log.Split('\n').Count(l => l.StartsWith("GA event: " + hit));
+    }
+
+    /// <summary>
     /// Points the remote config at a copy of the shipped container with some keys replaced.
     /// </summary>
     protected void Remote(params string[] keyValues)
