@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class RemoteCarStatsDB 
@@ -29,7 +30,7 @@ public class RemoteCarStatsDB
         public int GetPrice() { return Price; }
     }
 
-    private CarStats[] carStats;
+    private CarStats[] carStats = new CarStats[0];
 
     public RemoteCarStatsDB()
     {
@@ -37,7 +38,7 @@ public class RemoteCarStatsDB
 
         // The format is cars separated by ';' and fields separated by ',', for example
         // "1.5,1000,50,10,100,200;2,3000,80,20,150,400". If the string is empty, carStats stays
-        // unset.
+        // empty.
         if(db.Length > 0)
         {
             string[] cars = db.Split(';');
@@ -57,7 +58,7 @@ public class RemoteCarStatsDB
                     carStats[i] = new CarStats();
                     // A non-numeric field throws out of the constructor, and
                     // GTMParameters.CarStatsDB turns that into null.
-                    carStats[i].CashMultiplier = float.Parse(carProps[(int) CarProps.CASH_MULTIPLIER]);
+                    carStats[i].CashMultiplier = float.Parse(carProps[(int) CarProps.CASH_MULTIPLIER], CultureInfo.InvariantCulture);
                     carStats[i].Price = int.Parse(carProps[(int) CarProps.PRICE]);
                     carStats[i].FreeGiftValue = int.Parse(carProps[(int) CarProps.FREE_GIFT_VALUE]);
                     carStats[i].GiftMinValue = int.Parse(carProps[(int) CarProps.GIFT_MIN_VALUE]);

@@ -19,14 +19,14 @@ public class RemoteCityStatsDB : IEnumerable
         public int Speed;
     }
 
-    private CityStats[] cityStats;
+    private CityStats[] cityStats = new CityStats[0];
 
     public RemoteCityStatsDB()
     {
         string db = Singleton<GoogleTagManagerPlugin>.Instance.GetString("CityStatsDB", false);
 
         // The format is "length,speed" per city, separated by ';', for example "500,20;800,25". If
-        // the string is empty, cityStats stays unset.
+        // the string is empty, cityStats stays empty.
         if(db.Length > 0)
         {
             string[] cities = db.Split(';');

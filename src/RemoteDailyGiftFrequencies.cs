@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class RemoteDailyGiftFrequencies 
@@ -20,7 +21,7 @@ public class RemoteDailyGiftFrequencies
             foreach (string freq in freqString) 
             {
                 // A single bad item throws, and the whole object is then lost.
-                frequencies[i] = float.Parse(freq);
+                frequencies[i] = float.Parse(freq, CultureInfo.InvariantCulture);
 
                 ++i;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using CarDefinitions;
 using SelbeDor;
@@ -116,10 +117,21 @@ public class AnalyticsTests : GameTest
         Assert.Equal("1 2 x 3.5 True 4.5 True True 6 7.5 True", string.Join(" ", GTMParameters.AdTimeAfterGameInstalled, GTMParameters.AdTimeBetweenAds,
             GTMParameters.LocalNotificationConfig, GTMParameters.VipRateOnKeyProp, GTMParameters.EnableBannerAds, GTMParameters.InterstitialAfterStartFrequency,
             GTMParameters.EnableHouseAds, GTMParameters.EnableNotifications, GTMParameters.CheckpointDuration, GTMParameters.AdmobHeyzapProb, GTMParameters.PreReleaseMode));
-        var car = GTMParameters.CarStatsDB.GetStats(4);
-        Assert.Equal("2 15000 150 50 400 200", string.Join(" ", car.CashMultiplier, car.Price, car.FreeGiftValue, car.GiftMinValue, car.GiftMaxValue, car.ScoreRequired));
-        Assert.Equal(1600, GTMParameters.CityStatsDB.GetStats(3).Length);
-        Assert.Equal(new[] { 0.5f, 0.3f, 0.15f, 0.05f }, GTMParameters.DailyGiftFrequencies.GetFrequencies());
+        // The remote numbers use dots whatever the device's locale.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            var car = GTMParameters.CarStatsDB.GetStats(4);
+            Assert.Equal("2 15000 150 50 400 200", string.Join(" ", car.CashMultiplier, car.Price, car.FreeGiftValue, car.GiftMinValue, car.GiftMaxValue, car.ScoreRequired));
+            Assert.Equal(1.2f, GTMParameters.CarStatsDB.GetStats(1).CashMultiplier);
+            Assert.Equal(1600, GTMParameters.CityStatsDB.GetStats(3).Length);
+            Assert.Equal(new[] { 0.5f, 0.3f, 0.15f, 0.05f }, GTMParameters.DailyGiftFrequencies.GetFrequencies());
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
@@ -136,8 +148,9 @@ public class AnalyticsTests : GameTest
         Assert.Null(GTMParameters.CityStatsDB);
         Assert.Null(GTMParameters.DailyGiftFrequencies.GetFrequencies());
         Remote("CarStatsDB=", "CityStatsDB=");
-        Assert.NotNull(GTMParameters.CarStatsDB);
-        Assert.NotNull(GTMParameters.CityStatsDB);
+        Assert.Null(GTMParameters.CarStatsDB.GetStats(0));
+        Assert.Null(GTMParameters.CityStatsDB.GetStats(0));
+        Assert.Empty(GTMParameters.CityStatsDB);
         foreach (string db in new[] { "Car Stats DB", "City Stats DB", "Daily Gift Frequencies" })
             Assert.Contains(db + " parse error, remote string empty", Log);
     }
