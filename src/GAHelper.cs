@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using CarDefinitions;
 using SelbeDor;
 
@@ -13,7 +14,8 @@ public class GAHelper : SA_Singleton<GAHelper>
 
     /// <summary>
     /// On first read this getter stores the current time, so the key always exists before it is
-    /// parsed. Writing uses ToString and reading uses Parse, and the two must stay symmetric.
+    /// parsed. Writing uses ToString and reading uses Parse, both in the invariant culture, and the
+    /// two must stay symmetric.
     /// </summary>
     private DateTime lastTimeOnceDayReported 
     {
@@ -24,9 +26,9 @@ public class GAHelper : SA_Singleton<GAHelper>
                 lastTimeOnceDayReported = DateTime.Now; 
             }
 
-            return DateTime.Parse(PlayerPrefs.GetString(LAST_TIME_ONCE_DAY_REPORTED_KEY)); 
+            return DateTime.Parse(PlayerPrefs.GetString(LAST_TIME_ONCE_DAY_REPORTED_KEY), CultureInfo.InvariantCulture); 
         } 
-        set { PlayerPrefs.SetString(LAST_TIME_ONCE_DAY_REPORTED_KEY, value.ToString()); } 
+        set { PlayerPrefs.SetString(LAST_TIME_ONCE_DAY_REPORTED_KEY, value.ToString(CultureInfo.InvariantCulture)); } 
 
     }
 

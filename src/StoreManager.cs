@@ -114,6 +114,7 @@ public class StoreManager : Singleton<StoreManager>
 
 		storeBuilder.SetItem(selectedCar);
 		ShowCarModel(selectedCar);
+		SetNavigationButtonsStates();
 
 		// On TV, re-activates the checkpoint scope only when it already has focus, so focus stays
 		// there after the item changes.
@@ -130,6 +131,7 @@ public class StoreManager : Singleton<StoreManager>
 		selectedCar = carsOrder[Mathf.Clamp(--currentOrderId, 0, carsOrder.Count - 1)];
 		storeBuilder.SetItem(selectedCar);
 		ShowCarModel(selectedCar);
+		SetNavigationButtonsStates();
 
 		if (TVFilter.IsRunningOnTV() && NavigationController.Instance.ActiveScope == checkpointButtonsScope)
 			NavigationController.Instance.Activate(checkpointButtonsScope);
@@ -196,8 +198,8 @@ public class StoreManager : Singleton<StoreManager>
 	public void BuyCar(CarDefinitions.CarEnum carEnum)
 	{
 		CarStatsDB carStatsDB = Singleton<PrefabReferences>.Instance.CarStatsDB;
-		// Cash is deducted before the car is marked bought; an owned car with enough cash falls
-		// through both branches and nothing happens.
+		// Cash is deducted before the car is marked bought; an owned car falls through both
+		// branches and nothing happens.
 		if (!Singleton<PrefsDataFacade>.Instance.IsCarBought(carEnum) && Singleton<PrefsDataFacade>.Instance.GetTotalCash() >= carStatsDB.GetCarStats(carEnum).GetPrice())
 		{
 			Singleton<PrefsDataFacade>.Instance.AddTotalCash(-carStatsDB.GetCarStats(carEnum).GetPrice());
@@ -207,7 +209,7 @@ public class StoreManager : Singleton<StoreManager>
 			// Listeners run after cash, ownership and the visuals are updated.
 			OnCarBought(carEnum);
 		}
-		else if (Singleton<PrefsDataFacade>.Instance.GetTotalCash() < carStatsDB.GetCarStats(carEnum).GetPrice())
+		else if (!Singleton<PrefsDataFacade>.Instance.IsCarBought(carEnum) && Singleton<PrefsDataFacade>.Instance.GetTotalCash() < carStatsDB.GetCarStats(carEnum).GetPrice())
 		{
 			storeSceneManager.SetActivePremiumShopPopup(true);
 		}

@@ -10,7 +10,7 @@ public class AnalyticsTests : GameTest
 {
     static void Start(double daysAgo)
     {
-        PlayerPrefs.SetString("GA_HELPER_LAST_TIME_ONCE_DAY_REPORTED", DateTime.Now.AddDays(-daysAgo).ToString());
+        PlayerPrefs.SetString("GA_HELPER_LAST_TIME_ONCE_DAY_REPORTED", DateTime.Now.AddDays(-daysAgo).ToString(CultureInfo.InvariantCulture));
         GameScenes.Start();
     }
 

@@ -37,7 +37,7 @@ namespace JalvoVio.Internal.Ads
             // outlives this object.
             SceneManager.sceneLoaded += (scene, mode) =>
             {
-                if (scene.name.ToUpper().Equals("SCENES/GAMESCENE"))
+                if (scene.name.ToUpper().Equals("GAMESCENE"))
                 {
                     if (Debug.isDebugBuild)
                     {

@@ -38,8 +38,7 @@ namespace JalvoVio.Internal.Ads
         }
 
         /// <summary>
-        /// The handlers are never removed from the singleton, so a destroyed instance stays
-        /// subscribed.
+        /// The handlers stay on the singleton until OnDestroy removes them.
         /// </summary>
         void Awake()
         {
@@ -51,6 +50,17 @@ namespace JalvoVio.Internal.Ads
             RewardBasedVideoAd.Instance.OnAdClosed += OnAdClosed;
             RewardBasedVideoAd.Instance.OnAdRewarded += OnAdRewarded;
             RewardBasedVideoAd.Instance.OnAdLeavingApplication += OnAdLeavingApplication;
+        }
+
+        void OnDestroy()
+        {
+            RewardBasedVideoAd.Instance.OnAdLoaded -= OnAdLoaded;
+            RewardBasedVideoAd.Instance.OnAdFailedToLoad -= OnAdFailedToLoad;
+            RewardBasedVideoAd.Instance.OnAdOpening -= OnAdOpening;
+            RewardBasedVideoAd.Instance.OnAdStarted -= OnAdStarted;
+            RewardBasedVideoAd.Instance.OnAdClosed -= OnAdClosed;
+            RewardBasedVideoAd.Instance.OnAdRewarded -= OnAdRewarded;
+            RewardBasedVideoAd.Instance.OnAdLeavingApplication -= OnAdLeavingApplication;
         }
         
         public void InitializeAndRequest(string id)
