@@ -176,7 +176,6 @@ public class StoreManager : Singleton<StoreManager>
 	{
 		List<CarDefinitions.CarEnum> carsOrder = Singleton<PrefabReferences>.Instance.CarStatsDB.GetCarsOrder();
 		// Throws on an empty cars order.
-		bool isFirst = selectedCar == carsOrder[0];
 		bool isLast = selectedCar == carsOrder[carsOrder.Count - 1];
 
 		storeItem.GetComponent<PageAnimationParts>().CornerButton.Deactivate(isLast);
